@@ -448,6 +448,7 @@ namespace CommunicationController {
             this.chk_AutoConnect.TabIndex = 36;
             this.chk_AutoConnect.Text = "自动连接";
             this.chk_AutoConnect.UseVisualStyleBackColor = true;
+            this.chk_AutoConnect.CheckedChanged += new System.EventHandler(this.chkB_AutoConnect_CheckedChanged);
             // 
             // rb_UseNetSteamClient
             // 

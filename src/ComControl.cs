@@ -345,11 +345,7 @@ namespace CommunicationController {
                 this.txtb_Port1.Text = _port1;
                 this.txtb_Port2.Text = _port2;
 
-                if (_portNameSelectedIndex > 0) {
-                    this.comb_PortName.SelectedIndex = _portNameSelectedIndex;
-                } else {
-                    this.comb_PortName.SelectedIndex = 1;
-                }
+                this.comb_PortName.SelectedIndex = _portNameSelectedIndex;
 
                 this.comb_BaudRate.SelectedIndex = _baudRateSelectedIndex;
                 this.comb_None.SelectedIndex = 0;

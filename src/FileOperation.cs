@@ -37,19 +37,19 @@ namespace CommunicationController
                 // A table with no rows returns 0 before aryData is touched.
                 if (hDataTable.Rows.Count < 1) return 0;
 
-                // resultCount is the smaller of the data-row count and the array length, and the
-                // loop stops one short of it. Example: 6 rows (header plus 5) and a 10-element
-                // array give resultCount 5, rows 1 to 4 fill aryData[0..3], and 4 is returned.
+                // resultCount is the smaller of the data-row count and the array length. Example:
+                // 6 rows (header plus 5) and a 10-element array give resultCount 5, rows 1 to 5
+                // fill aryData[0..4], and 5 is returned.
                 Int32 resultCount = (hDataTable.Rows.Count - 1) < aryData.Length ? (hDataTable.Rows.Count - 1) : aryData.Length;
 
-                for (Int32 i = 1; i < resultCount; i++)
+                for (Int32 i = 1; i <= resultCount; i++)
                 {
                     // Each cell in column 1 must be text that Convert.ToSingle accepts; this
                     // overload catches nothing, so a bad cell throws to the caller.
                     aryData[i - 1] = Convert.ToSingle(hDataTable.Rows[i][1].ToString());
                 }
 
-                return resultCount - 1;
+                return resultCount;
             }
             else
             {
@@ -247,8 +247,25 @@ namespace CommunicationController
 
         public static bool SaveOriginalDataForDataTable(string SavePath, double[] OriginalRst)
         {
-            // Always returns false without touching the disk.
-            return false;
+            if (!Directory.Exists(SavePath))
+            {
+                //如果不存在该文件，则创建文件
+                DirectoryInfo fileDir = new DirectoryInfo(SavePath);
+                fileDir.Create();
+            }
+
+            string strSavePath = SavePath + "\\" + DateTime.Now.ToString("yy-MM-dd_HH_mm_ss_ff") + ".its";
+            csFileClass2.csvFile csv = new csFileClass2.csvFile();
+            // One row a sample, its index and its value, as SaveOriginalDataForSteam writes them.
+            DataTable LDT1 = new DataTable();
+            LDT1.Columns.Add(new DataColumn("Index ", typeof(int)));
+            LDT1.Columns.Add(new DataColumn("Value ", typeof(double)));
+            for (int i = 0; i < OriginalRst.Length; i++)
+            {
+                LDT1.Rows.Add(i, OriginalRst[i]);
+            }
+
+            return csv.SaveCSV(LDT1, strSavePath);
         }
 
         public static bool Save(string savePath, UInt16 controlType, int Count, int pixCol, float[] WavePos, int[] WaveData)

@@ -11,7 +11,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.IO.Ports;
 
-namespace CommunicationController
+namespace CommunicationController.Serialports
 {
     class MySerialPort
     {

@@ -276,8 +276,9 @@ namespace CommunicationController
 
         public void Dispose()
         {
-            // Closes the socket first, then aborts the receive thread only if it is still alive.
-            // Both fields end up null, so a later ConnectServer starts from scratch.
+            // Closes the socket first, which ends the receive thread's loop, then waits up to a
+            // second for that thread to end (aborting it can crash Mono). Both fields end up null,
+            // so a later ConnectServer starts from scratch.
             if (_socketClient != null)
             {
                 _socketClient.Close(50);
@@ -285,9 +286,9 @@ namespace CommunicationController
             }
             if (_receiveThread != null)
             {
-                if (_receiveThread.IsAlive)
+                if (_receiveThread.IsAlive && _receiveThread != Thread.CurrentThread)
                 {
-                    _receiveThread.Abort();
+                    _receiveThread.Join(1000);
                 }
                 _receiveThread = null;
             }
