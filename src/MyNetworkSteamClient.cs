@@ -22,6 +22,7 @@ namespace CommunicationController.Networks
         private readonly object _lock = new object();
         private TcpClient _client;
         private NetworkStream _stream;
+        private Thread _receiveThread;
         #endregion
 
         #region PROPERTIES
@@ -55,9 +56,9 @@ namespace CommunicationController.Networks
                 }
 
                 //建立线程不断接受数据
-                Thread receiveThread = new Thread(() => ReceiveThreadMethod(client, stream, ip + ":" + port));
-                receiveThread.IsBackground = true;
-                receiveThread.Start();
+                _receiveThread = new Thread(() => ReceiveThreadMethod(client, stream, ip + ":" + port));
+                _receiveThread.IsBackground = true;
+                _receiveThread.Start();
                 return true;
             }
             catch (Exception ex)
@@ -149,8 +150,13 @@ namespace CommunicationController.Networks
         public void DisConnect(bool isClose = false)
         {
             // Closing the stream ends the reading thread, which then finds the connection no
-            // longer its own.
+            // longer its own; it is given up to a second to end.
+            Thread thread = _receiveThread;
             CloseConnection(_client);
+            if (thread != null && thread != Thread.CurrentThread)
+            {
+                thread.Join(1000);
+            }
 
             if (isClose)
             {
