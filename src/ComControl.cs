@@ -328,6 +328,7 @@ namespace CommunicationController {
                         MessageBox.Show("此电脑无串口，将禁用串口连接");
                     }
                     _commNameCount = SerialPortName.Length;
+                    rk1.Close();
                 }
             } catch (System.Exception ex) {
                 if (OnError != null)
@@ -345,7 +346,9 @@ namespace CommunicationController {
                 this.txtb_Port1.Text = _port1;
                 this.txtb_Port2.Text = _port2;
 
-                this.comb_PortName.SelectedIndex = _portNameSelectedIndex;
+                // 保存的串口序号超出当前列出的串口时，不改变选择
+                if (_portNameSelectedIndex < this.comb_PortName.Items.Count)
+                    this.comb_PortName.SelectedIndex = _portNameSelectedIndex;
 
                 this.comb_BaudRate.SelectedIndex = _baudRateSelectedIndex;
                 this.comb_None.SelectedIndex = 0;
@@ -539,6 +542,10 @@ namespace CommunicationController {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void btn_apply_Click(object sender, EventArgs e) {
+            _serverIP = this.txtb_IP.Text;
+            _port1 = this.txtb_Port1.Text;
+            _port2 = this.txtb_Port2.Text;
+            _isDouble = this.chk_IsDouble.Checked;
             this.InstantiationObject();
             this.Connect();
         }
@@ -755,6 +762,7 @@ namespace CommunicationController {
         /// </summary>
         public void InstantiationObject() {
             try {
+                this.DisConnect(); // 先关闭上一次实例化的连接，再替换
                 switch (_mode) {
                     case WhichModeUse.client:
                         // 单个客户端

@@ -63,10 +63,11 @@ namespace CommunicationController
             // skipped. Column 1 of each later line goes into aryData in order, and rdCount ends as
             // the number of values stored. An empty or missing file, a non-numeric field, a line
             // without a second field or more lines than aryData holds all end in the catch and
-            // return false.
+            // return false, and the file is closed.
+            FileStream fileStream = null;
             try
             {
-                FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
+                fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
                 StreamReader sr = new StreamReader(fileStream, Encoding.UTF8);
                 string strLine = "";
                 string[] words = null;
@@ -105,6 +106,8 @@ namespace CommunicationController
             }
             catch
             {
+                if (fileStream != null)
+                    fileStream.Close();
                 return false;
             }
         }
@@ -270,6 +273,7 @@ namespace CommunicationController
 
         public static bool Save(string savePath, UInt16 controlType, int Count, int pixCol, float[] WavePos, int[] WaveData)
         {
+            FileStream fs = null;
             try
             {
                 //如果文件夹不存在，创建
@@ -283,7 +287,7 @@ namespace CommunicationController
                 string strSavePath = savePath + "\\" + DateTime.Now.ToString("yy-MM-dd_HH_mm_ss_ff") + ".its";
 
                 // FileMode.Create replaces a file of the same name instead of appending to it.
-                FileStream fs = new FileStream(strSavePath, FileMode.Create);
+                fs = new FileStream(strSavePath, FileMode.Create);
                 BinaryWriter bw = new BinaryWriter(fs);
 
                 // The header is a 2-byte UInt16, then three 4-byte ints (the third always 1), then
@@ -300,9 +304,9 @@ namespace CommunicationController
                     bw.Write(iHead[i]);
 
                 // The int marker 99999 comes before each data block. WavePos must hold at least
-                // Count values and WaveData at least Count * 4, or indexing throws and false is
-                // returned. Example: Count 100 gives 512 header bytes, 4 + 400 bytes of positions
-                // and 4 + 1600 bytes of wave data, 2520 bytes in total.
+                // Count values and WaveData at least Count * 4, or indexing throws, the file is
+                // closed and false is returned. Example: Count 100 gives 512 header bytes, 4 + 400
+                // bytes of positions and 4 + 1600 bytes of wave data, 2520 bytes in total.
                 bw.Write(99999);
                 for (int i = 0; i < Count; i++)
                     bw.Write((float)WavePos[i]);
@@ -319,6 +323,8 @@ namespace CommunicationController
             }
             catch (Exception e)
             {
+                if (fs != null)
+                    fs.Close();
                 return false;
             }
         }
@@ -364,17 +370,19 @@ namespace CommunicationController
             {
                 List<string> m_ListData = new List<string>();
                 // Lists both files and subdirectories and expects each name to be a date that
-                // Convert.ToDateTime can parse. An entry more than 2 whole days old is removed
+                // DateTime.TryParse accepts. An entry more than 2 whole days old is removed
                 // with everything below it: at 2 days 20 hours Days is 2 and the entry stays, at 3
-                // days it goes. A name that does not parse throws and silently ends the scan, so
-                // later entries are not checked.
+                // days it goes. An entry whose name does not parse is skipped.
                 string[] myNewFile = Directory.GetFileSystemEntries(path);
                 for (int i = 0; i < myNewFile.Length; i++)
                 {
                     TimeSpan ts = new TimeSpan();
                     FileInfo info = new FileInfo(myNewFile[i]);
                     string name = info.Name;
-                    ts = DateTime.Now - Convert.ToDateTime(name);
+                    DateTime date;
+                    if (!DateTime.TryParse(name, out date))
+                        continue;
+                    ts = DateTime.Now - date;
                     if (ts.Days > 2)
                     {
                         Directory.Delete(myNewFile[i], true);
@@ -403,10 +411,14 @@ namespace CommunicationController
                     string name = info.Name;
                     // Keeps the text before the first '_', which in the save methods' names is the
                     // yy-MM-dd date. The parsed value is midnight of the save day, so age counts
-                    // from that midnight. A name without '_' makes Remove(-1) throw, which ends
-                    // the whole scan.
+                    // from that midnight. A name without '_' or a date before it is skipped.
+                    if (name.IndexOf('_') < 0)
+                        continue;
                     name = name.Remove(name.IndexOf('_'));
-                    ts = DateTime.Now - Convert.ToDateTime(name);
+                    DateTime date;
+                    if (!DateTime.TryParse(name, out date))
+                        continue;
+                    ts = DateTime.Now - date;
                     // Compares whole elapsed days. With beforeDays 3, a file dated 3 days and some
                     // hours back has Days 3 and stays; it is deleted once Days reaches 4.
                     if (ts.Days > beforeDays)

@@ -87,7 +87,7 @@ namespace CommunicationController.Serialports
                 // that touch Windows Forms controls must marshal with Invoke. Each event's bytes
                 // are decoded separately, so one message can arrive split over several calls.
                 Byte[] receivedData = new Byte[_sp.BytesToRead];
-                Int32 readLen = _sp.Read(receivedData, 0, _sp.BytesToRead);
+                Int32 readLen = _sp.Read(receivedData, 0, receivedData.Length);
                 if (readLen != 0)
                 {
                     _recMsg = Encoding.UTF8.GetString(receivedData);

@@ -5,6 +5,7 @@
  * functions look up a bare file name in the Windows directory, using the full path keeps them
  * working on the file given here.
  */
+using System;
 using System.Text;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -23,6 +24,9 @@ namespace CommunicationController
         [DllImport("kernel32.dll")]
         private static extern int GetPrivateProfileString(string lpAppName, string lpKeyName,
             string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName);
+
+        [DllImport("kernel32.dll")]
+        private static extern int GetPrivateProfileSectionNames(byte[] lpszReturnBuffer, int nSize, string lpFileName);
 
         [DllImport("kernel32.dll")]
         private static extern bool WritePrivateProfileString(string lpAppName, string lpKeyName,
@@ -74,6 +78,15 @@ namespace CommunicationController
         
         public void DeleteAllSection()
         {
+            // A null section only flushes the profile cache, so each section is deleted by name.
+            byte[] names = new byte[32767];
+            int length = OperateINIFile.GetPrivateProfileSectionNames(names, names.Length, mFileName);
+            string[] sections = Encoding.Default.GetString(names, 0, length).Split(new char[] { '\0' },
+                StringSplitOptions.RemoveEmptyEntries);
+            foreach (string section in sections)
+            {
+                DeleteSection(section);
+            }
             OperateINIFile.WritePrivateProfileString(null, null, null, mFileName);
         }
     }

@@ -4,8 +4,8 @@
  * and raises OnClientRecieveMessage. The send calls write bytes or text and echo them through
  * OnClientSendMessage. The caller's thread and the receive thread share _socketClient and
  * _isConnecting: when the receive thread sees the peer close, it clears both, which also ends its
- * loop. CloseClient drops every receive subscriber before disposing, so handlers must be attached
- * again after each reconnect.
+ * loop; a socket error clears _isConnecting and ends the loop. CloseClient drops every receive
+ * subscriber before disposing, so handlers must be attached again after each reconnect.
  */
 using System;
 using System.Net;
@@ -98,6 +98,7 @@ namespace CommunicationController
                 //建立线程不断接受数据
                 _receiveThread = new Thread(ClientReceiveThreadMethod);
                 _receiveThread.Priority = ThreadPriority.BelowNormal;
+                _receiveThread.IsBackground = true;
                 _receiveThread.Start();
 
                 return true;
@@ -205,10 +206,16 @@ namespace CommunicationController
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // Any socket error ends the thread and leaves _isConnecting as it was.
-                    break;
+                    // A socket error such as a reset, or a close by Dispose, ends the thread and
+                    // clears _isConnecting; a receive handler that throws does not, so later data
+                    // is still delivered.
+                    if (ex is SocketException || ex is ObjectDisposedException)
+                    {
+                        _isConnecting = false;
+                        break;
+                    }
                 }
             }
         }
@@ -277,8 +284,9 @@ namespace CommunicationController
         public void Dispose()
         {
             // Closes the socket first, which ends the receive thread's loop, then waits up to a
-            // second for that thread to end (aborting it can crash Mono). Both fields end up null,
-            // so a later ConnectServer starts from scratch.
+            // second for that thread to end (aborting it can crash Mono). Both fields end up null
+            // and IsConnecting false, so a later ConnectServer starts from scratch.
+            _isConnecting = false;
             if (_socketClient != null)
             {
                 _socketClient.Close(50);

@@ -131,6 +131,25 @@ int GetPrivateProfileInt(const char *app, const char *key, int def, const char *
     return result;
 }
 
+/* Each section's name followed by a 0, and one more 0 at the end; answers the count without it. */
+int GetPrivateProfileSectionNames(char *buf, int size, const char *file)
+{
+    Lines l;
+    char name[1024];
+    int n = 0, len;
+    load(file, &l);
+    for (int i = 0; i < l.count; i++) {
+        if (!header(l.line[i], name, sizeof name) || n + (len = strlen(name) + 1) > size - 1)
+            continue;
+        memcpy(buf + n, name, len);
+        n += len;
+    }
+    if (size > 0)
+        buf[n] = 0;
+    release(&l);
+    return n;
+}
+
 static void insert(Lines *l, int at, const char *text)
 {
     l->line = realloc(l->line, (l->count + 1) * sizeof(char *));
@@ -148,20 +167,19 @@ static void cut(Lines *l, int from, int to)
     l->count -= to - from;
 }
 
-/* A null section removes every section, a null key the section, a null value the key. */
+/* A null section only flushes, which leaves the file as it is; a null key removes the section, a
+ * null value the key. */
 int WritePrivateProfileString(const char *app, const char *key, const char *value, const char *file)
 {
     Lines l;
-    char text[4096], name[1024];
+    char text[4096];
     const char *old;
     int start, end, at, ok;
     FILE *f;
+    if (!app)
+        return 1;
     load(file, &l);
-    if (!app) {
-        for (at = 0; at < l.count && !header(l.line[at], name, sizeof name); at++)
-            ;
-        cut(&l, at, l.count);
-    } else if (!find_section(&l, app, &start, &end)) {
+    if (!find_section(&l, app, &start, &end)) {
         if (key && value) {
             snprintf(text, sizeof text, "[%s]", app);
             insert(&l, l.count, text);

@@ -60,6 +60,8 @@ namespace CommunicationController.Tests
             Assert.Equal(5, FileOperation.LoadDistanceFromCSV("table.csv", data));
             Assert.Equal(new[] { 1.5f, 2.5f, 3.5f, 4.5f, 5.5f, 0f }, data.Take(6));
             Assert.Equal(3, FileOperation.LoadDistanceFromCSV("table.csv", new float[3]));
+            File.WriteAllText("header.csv", "Index,Value\n");
+            Assert.Equal(0, FileOperation.LoadDistanceFromCSV("header.csv", data));
 
             File.WriteAllText("width.csv", "5\nIndex,Value\n0,1.5\n1,2.5\n");
             int count = -1;

@@ -11,8 +11,9 @@ namespace CommunicationController.Tests
         [Fact]
         public void OpensWithTheParametersOfTheIni()
         {
-            ComControl control = Open(Ini(2, "127.0.0.9", 3001, 3002, true).Replace("IsDouble",
-                "IsAutoConnect=True\nIsAutoReConnect=True\nIsDouble") + "[SerialPort]\nPortNameSelectedIndex=0\nBaudRateSelectedIndex=2\n");
+            string ini = Ini(2, "127.0.0.9", 3001, 3002, true).Replace("IsDouble",
+                "IsAutoConnect=True\nIsAutoReConnect=True\nIsDouble") + "[SerialPort]\nPortNameSelectedIndex=0\nBaudRateSelectedIndex=2\n";
+            ComControl control = Open(ini);
 
             RegistryKey key = Registry.LocalMachine.OpenSubKey("Hardware\\DeviceMap\\SerialComm");
             string[] listed = key == null ? new[] { "COM1" } : key.GetValueNames().Select(n => (string)key.GetValue(n)).ToArray();
@@ -30,6 +31,11 @@ namespace CommunicationController.Tests
             Assert.Equal("19200", Find<ComboBox>(control, "comb_BaudRate").Text);
             Assert.True(Find<CheckBox>(control, "chk_IsDouble").Checked);
             Assert.True(Find<CheckBox>(control, "chk_AutoConnect").Checked);
+            Assert.True(Find<CheckBox>(control, "chk_AutoReconnect").Checked);
+
+            // A saved port that is no longer listed leaves the rest of the panel restored.
+            control = Open(ini.Replace("PortNameSelectedIndex=0", "PortNameSelectedIndex=9"));
+            Assert.Equal("19200", Find<ComboBox>(control, "comb_BaudRate").Text);
             Assert.True(Find<CheckBox>(control, "chk_AutoReconnect").Checked);
         }
 
