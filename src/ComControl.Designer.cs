@@ -97,7 +97,7 @@ namespace CommunicationController {
             this.rb_UseSeriaport.TabIndex = 31;
             this.rb_UseSeriaport.Text = "使用串口通讯";
             this.rb_UseSeriaport.UseVisualStyleBackColor = true;
-            this.rb_UseSeriaport.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.rb_UseSeriaport.CheckedChanged += new System.EventHandler(this.rb_UseSeriaport_CheckedChanged);
             // 
             // rb_UseClient
             // 
@@ -110,7 +110,7 @@ namespace CommunicationController {
             this.rb_UseClient.TabStop = true;
             this.rb_UseClient.Text = "使用客户端通讯";
             this.rb_UseClient.UseVisualStyleBackColor = true;
-            this.rb_UseClient.CheckedChanged += new System.EventHandler(this.radioButton2_CheckedChanged_1);
+            this.rb_UseClient.CheckedChanged += new System.EventHandler(this.rb_UseClient_CheckedChanged);
             // 
             // rb_UseServer
             // 
@@ -168,7 +168,7 @@ namespace CommunicationController {
             this.chk_IsDouble.TabIndex = 32;
             this.chk_IsDouble.Text = "双客户端";
             this.chk_IsDouble.UseVisualStyleBackColor = true;
-            this.chk_IsDouble.CheckedChanged += new System.EventHandler(this.che_IsDouble_CheckedChanged);
+            this.chk_IsDouble.CheckedChanged += new System.EventHandler(this.chk_IsDouble_CheckedChanged);
             // 
             // txtb_IP
             // 
@@ -378,7 +378,7 @@ namespace CommunicationController {
             this.comb_PortName.Name = "comb_PortName";
             this.comb_PortName.Size = new System.Drawing.Size(79, 20);
             this.comb_PortName.TabIndex = 14;
-            this.comb_PortName.SelectedIndexChanged += new System.EventHandler(this.comb_PortName_SelectedIndexChanged_1);
+            this.comb_PortName.SelectedIndexChanged += new System.EventHandler(this.comb_PortName_SelectedIndexChanged);
             // 
             // comb_StopBit
             // 
@@ -448,7 +448,7 @@ namespace CommunicationController {
             this.chk_AutoConnect.TabIndex = 36;
             this.chk_AutoConnect.Text = "自动连接";
             this.chk_AutoConnect.UseVisualStyleBackColor = true;
-            this.chk_AutoConnect.CheckedChanged += new System.EventHandler(this.chkB_AutoConnect_CheckedChanged);
+            this.chk_AutoConnect.CheckedChanged += new System.EventHandler(this.chk_AutoConnect_CheckedChanged);
             // 
             // rb_UseNetSteamClient
             // 
@@ -491,7 +491,7 @@ namespace CommunicationController {
             this.chk_AutoReconnect.TabIndex = 40;
             this.chk_AutoReconnect.Text = "自动重连";
             this.chk_AutoReconnect.UseVisualStyleBackColor = true;
-            this.chk_AutoReconnect.CheckedChanged += new System.EventHandler(this.ckb_AutoReconnect_CheckedChanged);
+            this.chk_AutoReconnect.CheckedChanged += new System.EventHandler(this.chk_AutoReconnect_CheckedChanged);
             // 
             // ComControl
             // 

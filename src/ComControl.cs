@@ -478,7 +478,7 @@ namespace CommunicationController {
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void radioButton2_CheckedChanged_1(object sender, EventArgs e) {
+        private void rb_UseClient_CheckedChanged(object sender, EventArgs e) {
             if (rb_UseClient.Checked) {
                 groupBox1.Enabled = false;
                 groupBox2.Enabled = true;
@@ -499,7 +499,7 @@ namespace CommunicationController {
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void radioButton1_CheckedChanged(object sender, EventArgs e) {
+        private void rb_UseSeriaport_CheckedChanged(object sender, EventArgs e) {
             if (rb_UseSeriaport.Checked) {
                 groupBox2.Enabled = false;
                 groupBox1.Enabled = true;
@@ -522,7 +522,7 @@ namespace CommunicationController {
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void che_IsDouble_CheckedChanged(object sender, EventArgs e) {
+        private void chk_IsDouble_CheckedChanged(object sender, EventArgs e) {
             if (chk_IsDouble.Checked) {
                 this.label8.Visible = true;
                 this.txtb_Port2.Visible = true;
@@ -593,7 +593,7 @@ namespace CommunicationController {
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void chkB_AutoConnect_CheckedChanged(object sender, EventArgs e) {
+        private void chk_AutoConnect_CheckedChanged(object sender, EventArgs e) {
             _isAutoConnect = chk_AutoConnect.Checked;
         }
 
@@ -604,7 +604,7 @@ namespace CommunicationController {
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void comb_PortName_SelectedIndexChanged_1(object sender, EventArgs e) {
+        private void comb_PortName_SelectedIndexChanged(object sender, EventArgs e) {
             try {
                 if (comb_PortName.SelectedIndex < 0)
                     _portName = "COM1";
@@ -671,7 +671,7 @@ namespace CommunicationController {
             chk_IsDouble.Checked = false;
         }
 
-        private void ckb_AutoReconnect_CheckedChanged(object sender, EventArgs e) {
+        private void chk_AutoReconnect_CheckedChanged(object sender, EventArgs e) {
             _isAutoReconnect = chk_AutoReconnect.Checked;
         }
 
