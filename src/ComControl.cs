@@ -254,14 +254,14 @@ namespace CommunicationController {
         #endregion
 
         private byte[] _tempBytes = System.Text.Encoding.ASCII.GetBytes(":01RT00########EN#");
-        List<System.Windows.Forms.TextBox> t1List = new List<System.Windows.Forms.TextBox>();
+        List<System.Windows.Forms.TextBox> textBoxList = new List<System.Windows.Forms.TextBox>();
 
         public ComControl() {
             this.InitializeComponent();
             this.TraversalControls(this); // 遍历窗体中所有控件
             // 让textbox都增加按键按下响应函数
-            for (int i = 0; i < t1List.Count; i++) {
-                t1List[i].KeyPress += OnKeyPress;
+            for (int i = 0; i < textBoxList.Count; i++) {
+                textBoxList[i].KeyPress += OnKeyPress;
             }
             _ini = new OperateINIFile("CommParam.INI");
             this.LoadFormINI();
@@ -413,18 +413,18 @@ namespace CommunicationController {
         /// 遍历指定容器中所有的Control，
         /// 找出其中所有的TextBox
         /// </summary>
-        /// <param name="pattert"></param>
-        private void TraversalControls(Control pattert) {
+        /// <param name="container"></param>
+        private void TraversalControls(Control container) {
             Control.ControlCollection crt;
 
-            crt = pattert.Controls; // 把容器里所有控件放到集合里
+            crt = container.Controls; // 把容器里所有控件放到集合里
             foreach (Control ctrl in crt) // 遍历集合里每一个控件
             {
                 if (ctrl.Controls != null) // 递归调用本身，当一个控件不为空时
                 {
                     this.TraversalControls(ctrl);
                     if (ctrl is TextBox) {
-                        t1List.Add((TextBox)ctrl);
+                        textBoxList.Add((TextBox)ctrl);
                     }
                 }
             }
