@@ -87,7 +87,6 @@ namespace CommunicationController
                     rdCount = 0;
                     while ((strLine = sr.ReadLine()) != null)
                     {
-                        string[] t = strLine.Split(',');
                         words = strLine.Split(',');
                         length = words.Length;
                         if (0 < length)
@@ -309,7 +308,7 @@ namespace CommunicationController
                 // bytes of positions and 4 + 1600 bytes of wave data, 2520 bytes in total.
                 bw.Write(99999);
                 for (int i = 0; i < Count; i++)
-                    bw.Write((float)WavePos[i]);
+                    bw.Write(WavePos[i]);
 
                 bw.Write(99999);
                 for (int i = 0; i < Count * 4; i++)
@@ -368,7 +367,6 @@ namespace CommunicationController
         {
             try
             {
-                List<string> m_ListData = new List<string>();
                 // Lists both files and subdirectories and expects each name to be a date that
                 // DateTime.TryParse accepts. An entry more than 2 whole days old is removed
                 // with everything below it: at 2 days 20 hours Days is 2 and the entry stays, at 3
@@ -376,13 +374,12 @@ namespace CommunicationController
                 string[] myNewFile = Directory.GetFileSystemEntries(path);
                 for (int i = 0; i < myNewFile.Length; i++)
                 {
-                    TimeSpan ts = new TimeSpan();
                     FileInfo info = new FileInfo(myNewFile[i]);
                     string name = info.Name;
                     DateTime date;
                     if (!DateTime.TryParse(name, out date))
                         continue;
-                    ts = DateTime.Now - date;
+                    TimeSpan ts = DateTime.Now - date;
                     if (ts.Days > 2)
                     {
                         Directory.Delete(myNewFile[i], true);
@@ -401,12 +398,10 @@ namespace CommunicationController
         {
             try
             {
-                List<string> m_ListData = new List<string>();
                 // Only files are scanned; subdirectories are left alone.
                 string[] myNewFile = Directory.GetFiles(path);//获取指定路径下文件的名称  
                 for (int i = 0; i < myNewFile.Length; i++)
                 {
-                    TimeSpan ts = new TimeSpan();
                     FileInfo info = new FileInfo(myNewFile[i]);
                     string name = info.Name;
                     // Keeps the text before the first '_', which in the save methods' names is the
@@ -418,7 +413,7 @@ namespace CommunicationController
                     DateTime date;
                     if (!DateTime.TryParse(name, out date))
                         continue;
-                    ts = DateTime.Now - date;
+                    TimeSpan ts = DateTime.Now - date;
                     // Compares whole elapsed days. With beforeDays 3, a file dated 3 days and some
                     // hours back has Days 3 and stays; it is deleted once Days reaches 4.
                     if (ts.Days > beforeDays)

@@ -145,8 +145,7 @@ namespace CommunicationController.Serialports
                     msg = msg.Replace(" ", "");
                     Byte[] data = new Byte[msg.Length];
 
-                    Char[] dataSource = new Char[msg.Length];
-                    dataSource = msg.ToCharArray();
+                    Char[] dataSource = msg.ToCharArray();
 
                     for (Int32 i = 0; i < msg.Length; i++)
                     {

@@ -56,7 +56,7 @@ namespace CommunicationController
             // The buffer holds 2047 characters plus its terminator, so longer values come back
             // truncated; a missing key returns def.
             StringBuilder str = new StringBuilder(2048);
-            int ret = OperateINIFile.GetPrivateProfileString(section, name, def, str, 2048, mFileName);
+            OperateINIFile.GetPrivateProfileString(section, name, def, str, 2048, mFileName);
             return str.ToString();
         }
 

@@ -259,7 +259,6 @@ namespace CommunicationController
                     return false;
                 }
 
-                int length = msg.Length;
                 // Encoding.Default is the system's ANSI code page, the same encoding the receive
                 // thread uses to decode replies.
                 Byte[] sendBytes = Encoding.Default.GetBytes(msg);
